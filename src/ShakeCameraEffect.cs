@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ShakeCameraEffect : MonoBehaviour
+{
+    private Transform _cameraTransform;
+    public float _duration = 0.8f;
+    private Vector3 _originalPosition;
+
+    void Start()
+    {
+        _cameraTransform = GetComponent<Transform>();
+        _originalPosition = _cameraTransform.transform.position;
+    }
+
+    /// <summary>
+    /// Jitters every 0.025 s for _duration seconds, about 32 steps at 0.8 s. It then restores the
+    /// position taken in Start.
+    /// </summary>
+    public void Shake()
+    {
+        StartCoroutine(_Shake());
+    }
+    IEnumerator _Shake()
+    {
+        var timeLeft = Time.time;
+        while (timeLeft + _duration > Time.time)
+        {
+            var x = Random.Range(-0.3f, 0.3f);
+            var y = Random.Range(-0.3f, 0.3f);
+
+            // Offsets are absolute x and y, not added to the original position.
+            _cameraTransform.position = new Vector3(x, y, _originalPosition.z);
+
+            yield return new WaitForSeconds(0.025f);
+        }
+        _cameraTransform.position = _originalPosition;
+    }
+}
