@@ -11,13 +11,14 @@ public class CoinCollect : MonoBehaviour
     {
         StartCoroutine(Wait());
     }
-    public void Collect()// 碰撞Animator設定事件
+    public bool Collect()// 碰撞Animator設定事件
     {
         if (canCollect == true)// 可以收集物品
         {
             Instantiate(collect, transform.position, Quaternion.identity);// 於此創建收集物品
             Destroy(gameObject);// 消失coin
         }
+        return canCollect;
     }
 
     /// <summary>

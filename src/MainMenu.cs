@@ -23,6 +23,10 @@ public class MainMenu : MonoBehaviour {
     public void StartGame() {
         // Must run first so the fields read below hold the saved values.
         this.saveScript.LoadField();
+        mainStats.playerHp = this.saveScript.playerPosition.playerHp;
+        mainStats.maxPlayerHp = this.saveScript.playerPosition.playerMaxHp;
+        mainStats.fantasyCount = this.saveScript.playerPosition.fantasyCount;
+        mainStats.playerCoins = (int)this.saveScript.playerPosition.playerCoins;
         PlayerPosition.initialValue = this.saveScript.playerPosition.position;
         // Cleared so the player starts with no direction set.
         PlayerPosition.direction = null;

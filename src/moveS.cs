@@ -672,12 +672,11 @@ public class moveS : MonoBehaviour {
   void InCocoon() {
     if (isInCocoon) {
       KDCocoon -= Time.deltaTime;
-    } else {
-      if (KDCocoon <= 0f) {
-        isInCocoon = false;
-        anim.SetBool("isInCocoonAnim", false);
-        KDCocoon = 10f;
-      }
+    }
+    if (KDCocoon <= 0f) {
+      isInCocoon = false;
+      anim.SetBool("isInCocoonAnim", false);
+      KDCocoon = 10f;
     }
   }
 
@@ -778,8 +777,8 @@ public class moveS : MonoBehaviour {
   }
 
   void OnTriggerEnter2D(Collider2D other) {
-    if (other.gameObject.tag == "Coin") {
-      other.transform.parent.gameObject.GetComponent<CoinCollect>().Collect();
+    if (other.gameObject.tag == "Coin" &&
+        other.transform.parent.gameObject.GetComponent<CoinCollect>().Collect()) {
       playerCoins += 1;
       soundEffects.PlayOneShot(moneyCollectSound, 0.5f);
     }
