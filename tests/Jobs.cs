@@ -49,10 +49,10 @@ public class Jobs
         Run(2);
     }
 
-    /// <summary>Walks the player onto each coin lying in the scene; returns the player's coins.</summary>
+    /// <summary>Puts the player beside each coin lying in the scene, on either side as walls allow; returns its coins.</summary>
     static int CollectCoins()
     {
-        for (GameObject c; (c = Find("coin(Clone)")) != null;) Put(c.transform.position.x, 0);
+        for (int i = 0; i < 10 && Find("coin(Clone)") != null; i++) Put(At("coin(Clone)").x + (i % 2 - 0.5f), At("coin(Clone)").y);
         return P.playerCoins;
     }
 
@@ -373,11 +373,12 @@ public class Jobs
         Load(1);
         Put(3, 0);
         Run(1, KeyCode.W);
-        Run(100);
-        CollectCoins();
-        Assert.NotNull(Find("coinCollect(Clone)"));
+        Run(10);
+        Put(At("coin(Clone)").x, At("coin(Clone)").y);
+        GameObject effect = Find("coinCollect(Clone)");
+        Assert.NotNull(effect);
         Run(30);
-        Assert.Null(Find("coinCollect(Clone)"));
+        Assert.False(effect);
     }
 
     [Fact]
