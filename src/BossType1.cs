@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Spider boss: fires a web (SpiderClot) from where it stands every 2 s while alive; CheckHit on its
-/// hit box takes its damage.
+/// Spider boss: fires a web (SpiderClot) from where it stands every 2 s while alive and the player is
+/// not in the cocoon; CheckHit on its hit box takes its damage.
 /// </summary>
 public class BossType1 : defaultEnemy {
     [SerializeField] private GameObject clot;
@@ -26,8 +26,10 @@ public class BossType1 : defaultEnemy {
     private System.Collections.IEnumerator Shoot() {
         while (true) {
             yield return new WaitForSeconds(2f);
-            Instantiate(clot, transform.position, Quaternion.identity);
-            times++;
+            if (!moveS.isInCocoon) {
+                Instantiate(clot, transform.position, Quaternion.identity);
+                times++;
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -41,6 +42,15 @@ public class Jobs
     static moveS P => Get<moveS>("Player");
     static Vector3 At(string name) => Find(name).transform.position;
     static void Click(string name, string method) => Find(name).SendMessage(method);
+
+    /// <summary>How far the object moves sideways in those frames.</summary>
+    static float Moved(string name, int frames, params KeyCode[] keys)
+    {
+        float x = At(name).x;
+        Run(frames, keys);
+        return At(name).x - x;
+    }
+
     static string SaveFile => File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "mainSaveData.json"));
 
     static void Put(float x, float y)
@@ -143,11 +153,10 @@ public class Jobs
     {
         Load(1);
         Run(10, KeyCode.D);
-        Assert.Equal(3, P.rb.velocity.x);
+        Assert.Equal(0.3f, Moved("Player", 5, KeyCode.D), 3);
         Assert.True(P.WalkParticle.isPlaying);
         Assert.Contains("walk", Get<AudioSource>("Player").lastShot.name);
-        Run(2, KeyCode.A);
-        Assert.Equal(-3, P.rb.velocity.x);
+        Assert.Equal(-0.3f, Moved("Player", 5, KeyCode.A), 3);
         Assert.Equal(-1, Find("Player").transform.localScale.x);
         Run(2);
         Assert.False(P.WalkParticle.isPlaying);
@@ -348,7 +357,15 @@ public class Jobs
         Put(3, 0);
         Run(1, KeyCode.W);
         Assert.Equal("chestOpen", Get<Animator>("Chest").state);
-        Run(100);
+        Run(200);
+        List<GameObject> lying = new List<GameObject>();
+        for (GameObject c; (c = Find("coin(Clone)")) != null; lying.Add(c))
+        {
+            c.name = "lying";
+            Assert.Equal(0, c.GetComponent<Rigidbody2D>().velocity.x);
+            Assert.True(c.transform.position.x > -11, "a coin slid to the left wall");
+        }
+        lying.ForEach(c => c.name = "coin(Clone)");
         Assert.Equal(3, CollectCoins());
         Put(3, 0);
         Run(1, KeyCode.W);
@@ -427,11 +444,9 @@ public class Jobs
     public void RedSpiderRunsAtThePlayerAhead()
     {
         Load(1);
-        Run(5);
-        Assert.Equal(-1.5f, Get<Rigidbody2D>("Red Spider").velocity.x);
+        Assert.Equal(-0.15f, Moved("Red Spider", 5), 3);
         Put(20, 0);
-        Run(2);
-        Assert.Equal(-3, Get<Rigidbody2D>("Red Spider").velocity.x);
+        Assert.Equal(-0.3f, Moved("Red Spider", 5), 3);
     }
 
     [Fact]
@@ -460,11 +475,11 @@ public class Jobs
         Run(110);
         Assert.True(P.isInCocoon);
         Assert.Equal(0, boss.times);
-        Put(0, 0);
-        Run(400);
+        Run(480);
         Assert.True(P.isInCocoon);
-        Run(110);
+        Run(30);
         Assert.False(P.isInCocoon);
+        Assert.Equal(10, boss.enemyHp);
     }
 
     [Fact]

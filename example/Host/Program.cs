@@ -19,7 +19,7 @@ for (string line; (line = Console.ReadLine()) != null;)
     if (words.Length == 0) continue;
     try
     {
-        if (words[0] == "click") GameObject.Find(words[1]).SendMessage(words[2]);
+        if (words[0] == "click") GameObject.Find(string.Join(' ', words[1..^1])).SendMessage(words[^1]);
         else if (words[0] == "show") Show(GameObject.Find(string.Join(' ', words.Skip(1))));
         else
         {

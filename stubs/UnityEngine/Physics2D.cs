@@ -1,6 +1,7 @@
 // Stands in for Unity's 2D physics (not Unity's code): axis-aligned boxes only, written from what the
 // game's scripts call. Bodies move by their velocity under gravity and are stopped by solid boxes
-// without a body; overlaps raise the trigger and collision messages.
+// without a body, and slowed sideways by friction while resting on one; overlaps raise the trigger and
+// collision messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,7 +87,9 @@ namespace UnityEngine {
                 rb.target = null;
                 List<BoxCollider2D> solid = rb.gameObject.GetComponents<BoxCollider2D>().Where(b => !b.isTrigger).ToList();
                 Move(rb, solid, walls, 0, move.x, touching);
-                Move(rb, solid, walls, 1, move.y, touching);
+                // Resting on a solid below: the default friction of 0.4 under gravity slows the body sideways.
+                if (Move(rb, solid, walls, 1, move.y, touching) && move.y < 0)
+                    rb.velocity.x = Math.Sign(rb.velocity.x) * Math.Max(0, Math.Abs(rb.velocity.x) - 0.4f * -gravity.y * rb.gravityScale * Time.deltaTime);
             }
             foreach (BoxCollider2D b in boxes) b.Measure();
             for (int i = 0; i < boxes.Count; i++)
@@ -102,10 +105,11 @@ namespace UnityEngine {
             collisions = touching;
         }
 
-        /// <summary>Moves the body along one axis and pushes its solid boxes back out of the walls they enter.</summary>
-        static void Move(Rigidbody2D rb, List<BoxCollider2D> solid, List<BoxCollider2D> walls, int axis, float d,
+        /// <summary>Moves the body along one axis and pushes its solid boxes back out of the walls they enter; true if it met one.</summary>
+        static bool Move(Rigidbody2D rb, List<BoxCollider2D> solid, List<BoxCollider2D> walls, int axis, float d,
                          HashSet<(Collider2D, Collider2D)> touching) {
-            if (d == 0) return;
+            if (d == 0) return false;
+            bool met = false;
             Vector3 unit = axis == 0 ? new Vector3(1, 0, 0) : new Vector3(0, 1, 0);
             rb.transform.position += unit * d;
             foreach (BoxCollider2D c in solid)
@@ -116,7 +120,9 @@ namespace UnityEngine {
                     if (axis == 0) rb.velocity.x = 0;
                     else rb.velocity.y = 0;
                     touching.Add(Pair(c, w));
+                    met = true;
                 }
+            return met;
         }
 
         static void Send((Collider2D a, Collider2D b) p, string message) {
