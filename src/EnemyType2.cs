@@ -49,8 +49,9 @@ public class EnemyType2 : defaultEnemy {
     }
 
     public void getDamage(int damage) {
-        // Unlike EnemyType1 there is no isDie check, so a dead spider still takes hits and grants
-        // fantasy.
+        if (isDie) {
+            return;
+        }
         isHurt = true;
         enemyHp -= damage;
         if (enemyHp > 0) {
@@ -115,8 +116,8 @@ public class EnemyType2 : defaultEnemy {
             }
         }
         else if (faceLeft && !isRunning) {
-            // The left-facing ray reaches 20 units, twice the right-facing one.
-            RaycastHit2D hit = Physics2D.Raycast(transform.position - new Vector3(2, 0, 0), Vector2.left, 20, layerMask);
+            // The left-facing ray reaches 10 units, as the right-facing one.
+            RaycastHit2D hit = Physics2D.Raycast(transform.position - new Vector3(2, 0, 0), Vector2.left, 10, layerMask);
             if (hit.collider != null) {
                 StartCoroutine(this.Running());
             }

@@ -88,6 +88,9 @@ public class EnemyType3 : defaultEnemy {
     }
 
     public void getDamage(int damage) {
+        if (isDie) {
+            return;
+        }
         isHurt = true;
         enemyHp -= damage;
         if (enemyHp > 0) {
@@ -131,9 +134,10 @@ public class EnemyType3 : defaultEnemy {
     private System.Collections.IEnumerator Attack() {
         isAttack = true;
         anim.Play("BeeAttack");
-        // Short windup; damage lands only if the player is still within 1.5 units afterwards.
+        // Short windup; damage lands only if the bee lives and the player is still within 1.5 units
+        // afterwards.
         yield return new WaitForSeconds(0.1f);
-        if (distanceToPlayer <= 1.5f) {
+        if (distanceToPlayer <= 1.5f && !isDie) {
             Vector3 Direction = player.transform.position - transform.position;
             Direction.Normalize();
             moveS.getDamage(1, Direction);

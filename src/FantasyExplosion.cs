@@ -35,7 +35,8 @@ public class FantasyExplosion : MonoBehaviour {
     private System.Collections.IEnumerator WaitDestroy() {
         yield return new WaitForSeconds(0.34f);
         flag = true;
-        yield return new WaitForSeconds(0.01f);
+        // One physics step long, so OnTriggerStay2D collects before the damage pass.
+        yield return new WaitForSeconds(Time.fixedDeltaTime);
         // Each component type is tried in turn; an object gets damage only from the first match.
         if (!firstAtt) {
             firstAtt = true;

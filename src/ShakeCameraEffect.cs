@@ -15,8 +15,8 @@ public class ShakeCameraEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Jitters every 0.025 s for _duration seconds, about 32 steps at 0.8 s. It then restores the
-    /// position taken in Start.
+    /// Jitters every 0.025 s for _duration seconds, about 32 steps at 0.8 s, around the position the
+    /// camera had when the shake began, and then restores it.
     /// </summary>
     public void Shake()
     {
@@ -25,13 +25,13 @@ public class ShakeCameraEffect : MonoBehaviour
     IEnumerator _Shake()
     {
         var timeLeft = Time.time;
+        _originalPosition = _cameraTransform.position;
         while (timeLeft + _duration > Time.time)
         {
             var x = Random.Range(-0.3f, 0.3f);
             var y = Random.Range(-0.3f, 0.3f);
 
-            // Offsets are absolute x and y, not added to the original position.
-            _cameraTransform.position = new Vector3(x, y, _originalPosition.z);
+            _cameraTransform.position = _originalPosition + new Vector3(x, y, 0);
 
             yield return new WaitForSeconds(0.025f);
         }

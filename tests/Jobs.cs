@@ -528,6 +528,7 @@ public class Jobs
         Click("Main Camera", "Shake");
         Run(5);
         Assert.NotEqual(0.67f, At("Main Camera").x);
+        Assert.InRange(At("Main Camera").x, 0.37f, 0.97f);
         Run(40);
         Assert.Equal(0.67f, At("Main Camera").x);
     }
