@@ -11,7 +11,6 @@ public class ShakeCameraEffect : MonoBehaviour
     void Start()
     {
         _cameraTransform = GetComponent<Transform>();
-        _originalPosition = _cameraTransform.transform.position;
     }
 
     /// <summary>
