@@ -23,9 +23,9 @@ public class ShakeCameraEffect : MonoBehaviour
     }
     IEnumerator _Shake()
     {
-        var timeLeft = Time.time;
+        var startTime = Time.time;
         _originalPosition = _cameraTransform.position;
-        while (timeLeft + _duration > Time.time)
+        while (startTime + _duration > Time.time)
         {
             var x = Random.Range(-0.3f, 0.3f);
             var y = Random.Range(-0.3f, 0.3f);
