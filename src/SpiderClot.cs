@@ -43,7 +43,7 @@ public class SpiderClot : MonoBehaviour
 
             // The first hit traps the player. A hit while already trapped sets KDCocoon to 10
             // instead.
-            if (moveS.GetComponent<moveS>().isInCocoon == false)
+            if (moveS.isInCocoon == false)
             { 
                 moveS.isInCocoon = true; 
                 moveS.CocoonAnimTransitional();
