@@ -37,8 +37,7 @@ public class FantasySphere : MonoBehaviour
         if (other.gameObject.tag == "Enemy")
         {
             // The Enemy tag sits on a child collider, so damage goes to EnemyType1 on its parent.
-            GameObject _tmpEnemy = other.gameObject.transform.parent.gameObject;
-            _tmpScript = _tmpEnemy.GetComponent<EnemyType1>();
+            _tmpScript = other.gameObject.transform.parent.gameObject.GetComponent<EnemyType1>();
             _tmpScript.getDamage(3);
             Destroy(gameObject);
         }
@@ -47,8 +46,7 @@ public class FantasySphere : MonoBehaviour
             if (other.gameObject.tag == "Lever")
             {
                 // Uses the object named "Lever", not necessarily the one that was hit.
-                GameObject _gameObjectExport = GameObject.Find("Lever");
-                _leverUp = _gameObjectExport.GetComponent<Lever>();
+                _leverUp = GameObject.Find("Lever").GetComponent<Lever>();
                 _leverUp.isLeverUp();
                 Destroy(gameObject);
             }
